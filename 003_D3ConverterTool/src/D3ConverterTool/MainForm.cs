@@ -359,6 +359,15 @@ namespace D3ConverterTool
             prgForm.button_cancel.Text = Resources.bttn_cancel;
             DoWorkEventHandler DoWork = (obj, ea) =>
             {
+                // 変換中の例外は Convert と同じく失敗(false)とする
+                try
+                {
+                    ea.Result = _cmd.LoadD3LogFile(_kishuTbl, backgroundWorker1.ReportProgress, () => backgroundWorker1.CancellationPending);
+                }
+                catch (Exception ex)
+                {
+                    ea.Result = false;
+                }
             };
             //同期通信用スレッド終了時の処理を記述します
             RunWorkerCompletedEventHandler RunWorkerCompleted = (obj, ea) =>
@@ -384,11 +393,14 @@ namespace D3ConverterTool
                 this.backgroundWorker1.RunWorkerCompleted += RunWorkerCompleted;
                 // ReportProgress throws unless this is true.
                 this.backgroundWorker1.WorkerReportsProgress = true;
+                this.backgroundWorker1.WorkerSupportsCancellation = true;
 
                 // RunWorkerAsync throws while the worker is busy; that lands in the catch below.
                 backgroundWorker1.RunWorkerAsync();
                 // ShowDialog blocks here until the progress form closes.
                 prgForm.ShowDialog(this);
+                // ボタンで閉じられたダイアログは変換のキャンセルとして扱う
+                backgroundWorker1.CancelAsync();
                 this.backgroundWorker1.RunWorkerCompleted -= RunWorkerCompleted;
                 this.backgroundWorker1.ProgressChanged -= ProgressChanged;
                 this.backgroundWorker1.DoWork -= DoWork;

@@ -296,7 +296,7 @@ namespace D3Converter.D3
 
                 byte[] wROMno = new byte[logKt.RNSize];
                 System.Buffer.BlockCopy(stKtb, ptr, wROMno, 0, wROMno.Length);
-                logKt.ROMno = (uint)BitConverter.ToInt16(wROMno, 0);
+                logKt.ROMno = BitConverter.ToUInt32(wROMno, 0);
                 ptr += wROMno.Length;
 
                 byte[] wAirNum = new byte[logKt.ANSize];

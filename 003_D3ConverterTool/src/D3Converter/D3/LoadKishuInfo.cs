@@ -55,7 +55,7 @@ namespace D3Converter.D3
 
                     String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(buf01), 0, buf01.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
-                    DataTable.PART ptr = DataTable.PART.PART_KISHU_NONE;
+                    DataTable.PART ptr = DataTable.PART.NON;
                     DataTable.KishuInfoTable inkishu = new DataTable.KishuInfoTable();
                     inkishu.File = settei.File;
                     int dataCnt = 0;
@@ -76,24 +76,24 @@ namespace D3Converter.D3
                             {
                                 // A header only switches the current part. Rows are read according
                                 // to the last header seen, and rows before any header are ignored.
-                                ptr = DataTable.PART.PART_KISHU_REPORT;
+                                ptr = DataTable.PART.REPORT;
                                 dataCnt = 0;
                             }
                             else if ((work1[0].Length >= "[data]".Length) && (work1[0].Substring(0, "[data]".Length) == "[data]"))
                             {
-                                ptr = DataTable.PART.PART_KISHU_DATA;
+                                ptr = DataTable.PART.DATA;
                                 dataCnt = 0;
                             }
                             else if ((work1[0].Length >= "[exist]".Length) && (work1[0].Substring(0, "[exist]".Length) == "[exist]"))
                             {
-                                ptr = DataTable.PART.PART_KISHU_EXIST;
+                                ptr = DataTable.PART.EXIST;
                                 dataCnt = 0;
                             }
                             else if ((work1[0].Length >= "[item".Length) && (work1[0].Substring(0, "[item".Length) == "[item"))
                             {
                                 // "[item" is matched as a prefix, so any header beginning with it
                                 // selects the item part.
-                                ptr = DataTable.PART.PART_KISHU_ITEM;
+                                ptr = DataTable.PART.ITEM;
                                 dataCnt = 0;
                                 if (work1.Length == 2)
                                 {
@@ -113,7 +113,7 @@ namespace D3Converter.D3
                             else
                             {
                                 //[data]
-                                if (ptr == DataTable.PART.PART_KISHU_DATA)
+                                if (ptr == DataTable.PART.DATA)
                                 {
                                     // Only rows under [data] become items, and their address name
                                     // must be 1 to 8 characters.

@@ -11,7 +11,7 @@ namespace D3Converter.D3
     /// Reads type3.set and turns each line whose first field starts with "D" into a SetteiTable
     /// entry describing one device operation.
     /// </summary>
-    class LoadType3
+    public class LoadType3
     {
         #region 設定ファイル読み込み
         /// <summary>
@@ -39,7 +39,7 @@ namespace D3Converter.D3
             // The bytes are decoded before becoming text, and lines are split on CRLF only, so
             // lines ending in a bare LF stay joined.
             String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(buf01), 0, buf01.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
-            d3cmd.SetteiList.Clear();
+            settList.Clear();
 
             foreach (string line in srcArray)
             {
@@ -121,7 +121,7 @@ namespace D3Converter.D3
             switch (tmpbuf[0])
             {
                 case "DO":  //KEY_OP
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DO;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -140,7 +140,7 @@ namespace D3Converter.D3
                 // then 8 bits. For example, "0000000000000001/1F[04]/1xxxxxxx" gives Opc 0x1F, Ofs
                 // 4, Hcd 0x80 and Hmsk 0x80.
                 case "DOK": //KEY/OP/KEY
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY_OP_KEY;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DOK;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -181,7 +181,7 @@ namespace D3Converter.D3
                 // This case and the "DOE", "DONP" and "DONC" cases parse the same layout as "DOK"
                 // and differ only in the Type stored.
                 case "DOU": //KEY/OP/KEY 何度でもリトライ
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY_OP_KEY_LOOP;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DOU;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -217,7 +217,7 @@ namespace D3Converter.D3
                     break;
 
                 case "DOE": //KEY/OP/KEY 正常終了でスキップ    KEY/OP/ の後エラー時ジャンプ
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY_OP_KEY_END;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DOE;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -253,7 +253,7 @@ namespace D3Converter.D3
                     break;
 
                 case "DONP": //KEY/OP/KEY
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY_OP_KEY_NP;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DONP;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -288,7 +288,7 @@ namespace D3Converter.D3
                     break;
 
                 case "DONC": //KEY/OP/KEY
-                    setei.Type = DataTable.SetteiTable.TYPE.KEY_OP_KEY_C;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DONC;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -324,7 +324,7 @@ namespace D3Converter.D3
 
                 // "DI" and "DIZ" read only a 16-bit key pattern, as "DO" does.
                 case "DI": //MY_EX_INP_K KEY
-                    setei.Type = DataTable.SetteiTable.TYPE.EX_INPUT;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DI;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -339,7 +339,7 @@ namespace D3Converter.D3
                     break;
 
                 case "DIZ": //MY_EX_INP_K KEY
-                    setei.Type = DataTable.SetteiTable.TYPE.EX_INPUT_NC;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DIZ;
                     setei.Scd = 0x00;
                     setei.Smsk = 0x00;
                     ptr = 0;/* 読み出し位置設定 */
@@ -356,7 +356,7 @@ namespace D3Converter.D3
                 // "DC" reads an 8-bit pattern into Scd/Smsk before the "/" and a 16-bit key after
                 // it.
                 case "DC": //COD
-                    setei.Type = DataTable.SetteiTable.TYPE.COD;
+                    setei.Type = DataTable.SetteiTable.TYPE.FHD_D3_DC;
                     ptr = 0;/* 読み出し位置設定 */
                     bin2int(tmpbuf[3], ref ptr, 8, ref data, ref mask);
                     setei.Scd = (byte)data;
@@ -398,13 +398,13 @@ namespace D3Converter.D3
             int i = ptr;
             for (i = ptr; i < ptr + len; i++)
             {
-                if (str.Substring(i, 1) == "")
-                {
-                    return 0;
-                }
                 if (str.Length <= i)
                 {
                     break;
+                }
+                if (str.Substring(i, 1) == "")
+                {
+                    return 0;
                 }
                 data = (ushort)(data << 1);
                 mask = (ushort)(mask << 1);
