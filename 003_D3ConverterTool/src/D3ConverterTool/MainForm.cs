@@ -273,9 +273,9 @@ namespace D3ConverterTool
             }
             //0-6--出力ファイル名・重複チェック
             _cmd._usrInpt.outPath = textBox_output.Text;
-            // Unlike Convert, this checks only the exact output name, and the folder must exist
-            // first.
-            string sOutPath = Path.GetFileName(textBox_output.Text);
+            // As in Convert, any "<output>*.das" file asks before overwriting, and the folder must
+            // exist first.
+            string sOutPath = Path.GetFileName(textBox_output.Text) + "*.das";
             string opPath = Path.GetDirectoryName(textBox_output.Text);
             if (Directory.Exists(opPath))
             {
