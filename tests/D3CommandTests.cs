@@ -104,6 +104,12 @@ namespace D3ConverterTool.Tests
             return r;
         }
 
+        byte[] ConvertAndRead()
+        {
+            Assert.True(cmd.LoadD3LogFile(kishu, null, null));
+            return File.ReadAllBytes(Path.Combine(dir, "result1A.das"));
+        }
+
         static void AssertSlot(byte[] das, int at, uint time, byte[] hdr, byte[] data)
         {
             Assert.Equal(time, BitConverter.ToUInt32(das, at));
@@ -127,9 +133,7 @@ namespace D3ConverterTool.Tests
             TestFiles.WriteEncoded(dataFile, data.ToArray());
             cmd._usrInpt.inDFName = new[] { dataFile };
 
-            Assert.True(cmd.LoadD3LogFile(kishu, null, null));
-
-            byte[] das = File.ReadAllBytes(Path.Combine(dir, "result1A.das"));
+            byte[] das = ConvertAndRead();
             Assert.Equal(Bytes("Checker3 Data", 16), Sub(das, 0, 16));
             Assert.Equal(Bytes("CID", 32), Sub(das, 16, 32));
             Assert.Equal(Bytes("客先", 64), Sub(das, 48, 64));
@@ -172,9 +176,7 @@ namespace D3ConverterTool.Tests
             unit.AddRange(new byte[] { 5, 0 });
             WriteHeader(2, 1, unit.ToArray());
 
-            Assert.True(cmd.LoadD3LogFile(kishu, null, null));
-
-            byte[] das = File.ReadAllBytes(Path.Combine(dir, "result1A.das"));
+            byte[] das = ConvertAndRead();
             Assert.Equal(Bytes("型式X", 64), Sub(das, 144, 64));
             Assert.Equal(Bytes("GRP@SUB@型式X", 64), Sub(das, 352, 64));
             Assert.Equal(Bytes("KIBAN1", 64), Sub(das, 416, 64));
