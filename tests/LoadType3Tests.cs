@@ -53,6 +53,23 @@ namespace D3ConverterTool.Tests
         }
 
         [Fact]
+        public void LinesWithTooFewFieldsOrAPatternEndingBeforeASeparatorAreSkipped()
+        {
+            string dir = TestFiles.NewDir();
+            TestFiles.WriteText(Path.Combine(dir, "type3.set"),
+                "DO,Name",
+                "DOK,Key,kishu02.ktb,0000000000000001",
+                "DOK,Opc,kishu02.ktb,0000000000000001/1F",
+                "DC,Code,kishu03.ktb,00000001",
+                "DO,Good,kishu01.ktb,0000000000000001");
+            var list = new List<SetteiTable>();
+
+            Assert.True(new LoadType3().LoadType3SetteiTableFile(list, dir));
+
+            Assert.Equal("Good", Assert.Single(list).Name);
+        }
+
+        [Fact]
         public void LoadingAgainReplacesTheEntriesOfTheLastLoad()
         {
             string first = TestFiles.NewDir();

@@ -47,6 +47,7 @@ namespace edat
             byte[] bytes = new byte[st.Length];
             // Streamを配列に流し込む
             st.Read(bytes, 0, bytes.Length);
+            st.Close();
             return bytes;
         }
 
@@ -180,6 +181,7 @@ namespace edat
             {
                 //エラーは無視する
             }
+            resSrc.Close();
         }
 
     }

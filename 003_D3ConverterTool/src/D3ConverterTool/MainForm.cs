@@ -545,8 +545,10 @@ namespace D3ConverterTool
                 if (!check_filenm(folderBrowserDialog1.SelectedPath, "type3.set", SETTYPE.TYPE3SET))
                 {
                     //エラー時、再選択
-                    folderBrowserDialog1.ShowDialog();
-                    return;
+                    if ((folderBrowserDialog1.ShowDialog() != DialogResult.OK) || !check_filenm(folderBrowserDialog1.SelectedPath, "type3.set", SETTYPE.TYPE3SET))
+                    {
+                        return;
+                    }
                 }
 
                 _cmd.type3Path = folderBrowserDialog1.SelectedPath;
@@ -563,6 +565,7 @@ namespace D3ConverterTool
         {
             AboutBox box = new AboutBox();
             box.ShowDialog();
+            box.Dispose();
         }
 
         private void MainForm_Load(object sender, EventArgs e)

@@ -18,13 +18,15 @@ namespace D3ConverterTool
 
         private void ProgressForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is refused until Finish removes this handler.
+            // Closing is refused except by Finish, which removes this handler for its own Close.
             e.Cancel = true;
         }
         internal void Finish()
         {
             FormClosing -= ProgressForm_FormClosing;
             Close();
+            // The form is shown again for the next conversion, so the guard is put back.
+            FormClosing += ProgressForm_FormClosing;
         }
         private void button_cancel_Click(object sender, EventArgs e)
         {

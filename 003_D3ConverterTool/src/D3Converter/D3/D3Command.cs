@@ -229,6 +229,7 @@ namespace D3Converter.D3
             // so the field copies below never read past the buffer.
             if (LogFLen < HSize1)
             {
+                _rw.CloseReadBinary();
                 return false;
             }
             //--------------
@@ -274,6 +275,7 @@ namespace D3Converter.D3
             // written.
             if (logFile.fileH.KtNum <= 0)
             {
+                _rw.CloseReadBinary();
                 return false;
             }
             //--------------
@@ -452,8 +454,14 @@ namespace D3Converter.D3
                 logFile.fileH.LogKtList.Add(logKt);
 
                 //出力ファイル設定(ヘッダ部分)
-                FhdDtFileCreate(logKt, MOkishu);
+                if (!FhdDtFileCreate(logKt, MOkishu))
+                {
+                    _rw.CloseReadBinary();
+                    return false;
+                }
             }
+            // Nothing more is read from the header file, so it is closed before the data files.
+            _rw.CloseReadBinary();
             //--------------
             // ケーブル別運転データログ部分
             //--------------
@@ -604,7 +612,7 @@ namespace D3Converter.D3
 
                     //データヘッダ読み込み時のファイルポインタ位置より、
                     //「データ部分のデータ長」と「次のデータヘッダ」を読み込めるデータ長があるかどうかを確認する。
-                    long FptRem = LDFLen - LDHPos + 1;
+                    long FptRem = LDFLen - LDHPos;
 		            if (FptRem < LogD3.Len)
 		            {
                         //何も読み込まず、スキップ
@@ -656,7 +664,11 @@ namespace D3Converter.D3
                         // flushed until a later record passes that tick.
                         while (LogD3.srTime > Tick)
                         {
-                            FhdDtFileAppend(Tick);
+                            if (!FhdDtFileAppend(Tick))
+                            {
+                                _rw.CloseReadBinary();
+                                return false;
+                            }
                             Tick += interval;
                         }
 
@@ -684,6 +696,7 @@ namespace D3Converter.D3
                 }
                 if (canceled != null && canceled())
                 {
+                    _rw.CloseReadBinary();
                     return false;
                 }
                 if (progress != null)
@@ -1009,7 +1022,7 @@ namespace D3Converter.D3
                     _rw.Write(Out.H.GetBytes());
 
                     Out.H.V1.DtSize = 4;
-                    Out.H.V1.AcNum += (ushort)logkt.LogAcInfoList.Count;
+                    Out.H.V1.AcNum += (ushort)Out.AcInfoList.Count;
 
                     foreach (DataFileAcInfo aci in Out.AcInfoList)
                     {

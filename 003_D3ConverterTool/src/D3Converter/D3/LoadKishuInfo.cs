@@ -95,7 +95,7 @@ namespace D3Converter.D3
                                 // selects the item part.
                                 ptr = DataTable.PART.ITEM;
                                 dataCnt = 0;
-                                if (work1.Length == 2)
+                                if ((work1.Length == 2) && (work1[1].Length >= 2))
                                 {
                                     if (work1[1].Substring(0, 1) == "O")
                                     {
@@ -115,9 +115,9 @@ namespace D3Converter.D3
                                 //[data]
                                 if (ptr == DataTable.PART.DATA)
                                 {
-                                    // Only rows under [data] become items, and their address name
-                                    // must be 1 to 8 characters.
-                                    if ((work1[0] != "") && (work1[0].Length <= 8))
+                                    // Only rows under [data] with a length field become items, and
+                                    // their address name must be 1 to 8 characters.
+                                    if ((work1[0] != "") && (work1[0].Length <= 8) && (work1.Length >= 2))
                                     {
                                         DataTable.KishuInfoTable.KishuData data = new DataTable.KishuInfoTable.KishuData();
                                         data.AdrName = work1[0];

@@ -102,7 +102,12 @@ namespace D3Converter.D3
             ushort mask = 0;
 
             DataTable.SetteiTable setei = new DataTable.SetteiTable();
-            // A name or file that is too long rejects the whole line, and nothing is added.
+            // A line with fewer than four fields, or a name or file that is too long, rejects
+            // the whole line, and nothing is added.
+            if (tmpbuf.Length < 4)
+            {
+                return false;
+            }
             if (tmpbuf[1].Length >= 64)
             {
                 return false;
@@ -148,27 +153,27 @@ namespace D3Converter.D3
                     setei.Kcd = data;
                     setei.Kmsk = mask;
 
-                    // Each separator is checked where the previous parse stopped; a missing one
-                    // rejects the line.
-                    if (tmpbuf[3].Substring(ptr, 1) != "/")
+                    // Each separator is checked where the previous parse stopped; a missing one,
+                    // or the end of the pattern there, rejects the line.
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "/"))
                     {
                         return false;
                     }
                     ptr++;
                     // The byte cast keeps only the low 8 bits, so "1FF" stores 0xFF.
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr, 1) != "[")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr, 1) != "]")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
@@ -189,24 +194,24 @@ namespace D3Converter.D3
                     setei.Kcd = data;
                     setei.Kmsk = mask;
 
-                    if (tmpbuf[3].Substring(ptr,1) != "/") // KEY/OP/KEY 何度でもリトライ
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/")) // KEY/OP/KEY 何度でもリトライ
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "[")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "]")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
@@ -225,24 +230,24 @@ namespace D3Converter.D3
                     setei.Kcd = data;
                     setei.Kmsk = mask;
 
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "[")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "]")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
@@ -260,24 +265,24 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 16, ref data, ref mask);
                     setei.Kcd = data;
                     setei.Kmsk = mask;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "[")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "]")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
@@ -295,24 +300,24 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 16, ref data, ref mask);
                     setei.Kcd = data;
                     setei.Kmsk = mask;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "[")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if (tmpbuf[3].Substring(ptr,1) != "]")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
@@ -361,7 +366,7 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 8, ref data, ref mask);
                     setei.Scd = (byte)data;
                     setei.Smsk = (byte)mask;
-                    if (tmpbuf[3].Substring(ptr,1) != "/")
+                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
                     {
                         return false;
                     }
