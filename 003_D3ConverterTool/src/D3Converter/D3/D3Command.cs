@@ -564,8 +564,6 @@ namespace D3Converter.D3
                 }
             }
 
-            //データファイルのクローズ
-            _rw.CloseReadBinary();
             return true;
         }
 
