@@ -822,7 +822,7 @@ namespace D3Converter.D3
                 }
                 if (str.Substring(wk,1) == "0")
                 {
-                    num = num << 4; num = num;
+                    num = num << 4;
                 }
                 else if (str.Substring(wk, 1) == "1")
                 {

@@ -452,7 +452,7 @@ namespace D3Converter.D3
 
                 if (str.Substring(i, 1) == "0")
                 {
-                    data = data << 4; data = data;
+                    data = data << 4;
                 }
                 else if (str.Substring(i, 1) == "1")
                 {
