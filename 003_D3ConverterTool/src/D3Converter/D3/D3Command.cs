@@ -293,7 +293,7 @@ namespace D3Converter.D3
                 ptr = 0;
                 byte[] wKtNo = new byte[logKt.KNSize];
                 System.Buffer.BlockCopy(stKtb, ptr, wKtNo, 0, wKtNo.Length);
-                logKt.KtNo = (ushort)BitConverter.ToInt16(wKtNo, 0);
+                logKt.KtNo = BitConverter.ToUInt16(wKtNo, 0);
                 ptr += wKtNo.Length;
 
                 byte[] wROMno = new byte[logKt.RNSize];
@@ -331,12 +331,12 @@ namespace D3Converter.D3
 
                     byte[] wKcd = new byte[stAcInfo.KCSize];
                     System.Buffer.BlockCopy(stAcInfob, ptr, wKcd, 0, wKcd.Length);
-                    stAcInfo.Kcd = (ushort)BitConverter.ToInt16(wKcd, 0);
+                    stAcInfo.Kcd = BitConverter.ToUInt16(wKcd, 0);
                     ptr += wKcd.Length;
 
                     byte[] wKmsk = new byte[stAcInfo.KMSize];
                     System.Buffer.BlockCopy(stAcInfob, ptr, wKmsk, 0, wKmsk.Length);
-                    stAcInfo.Kmsk = (ushort)BitConverter.ToInt16(wKmsk, 0);
+                    stAcInfo.Kmsk = BitConverter.ToUInt16(wKmsk, 0);
                     ptr += wKmsk.Length;
 
                     stAcInfo.Hcd = stAcInfob[ptr++];
@@ -509,18 +509,15 @@ namespace D3Converter.D3
                     // Only the last write result is kept, so an earlier failed write in this
                     // sequence is masked if the HdSize write succeeds.
                     WrFlag = _rw.SeekBin(StrtTmPos, false);
-                    byte[] StTm = new byte[4];
-                    StTm = BitConverter.GetBytes(svfl[j].H.V1.StrtTm);
+                    byte[] StTm = BitConverter.GetBytes(svfl[j].H.V1.StrtTm);
                     WrFlag = _rw.Write(StTm);
 
                     WrFlag = _rw.SeekBin(DtNumPos, false);
-                    byte[] DtNum = new byte[4];
-                    DtNum = BitConverter.GetBytes(svfl[j].H.V1.DatNum);
+                    byte[] DtNum = BitConverter.GetBytes(svfl[j].H.V1.DatNum);
                     WrFlag = _rw.Write(DtNum);
 
                     WrFlag = _rw.SeekBin(HdSizePos, false);
-                    byte[] HdSize = new byte[2];
-                    HdSize = BitConverter.GetBytes(svfl[j].H.V1.HdSize);
+                    byte[] HdSize = BitConverter.GetBytes(svfl[j].H.V1.HdSize);
                     WrFlag = _rw.Write(HdSize);
 
                     _rw.CloseWriter();
@@ -542,18 +539,15 @@ namespace D3Converter.D3
 
                 bool WrFlag = _rw.FlushBin();
                 WrFlag = _rw.SeekBin(StrtTmPos,false);
-                byte[] StTm = new byte[4];
-                StTm = BitConverter.GetBytes(svf.H.V1.StrtTm);
+                byte[] StTm = BitConverter.GetBytes(svf.H.V1.StrtTm);
                 WrFlag = _rw.Write(StTm);
 
                 WrFlag = _rw.SeekBin(DtNumPos, false);
-                byte[] DtNum = new byte[4];
-                DtNum = BitConverter.GetBytes(svf.H.V1.DatNum);
+                byte[] DtNum = BitConverter.GetBytes(svf.H.V1.DatNum);
                 WrFlag = _rw.Write(DtNum);
 
                 WrFlag = _rw.SeekBin(HdSizePos, false);
-                byte[] HdSize = new byte[2];
-                HdSize = BitConverter.GetBytes(svf.H.V1.HdSize);
+                byte[] HdSize = BitConverter.GetBytes(svf.H.V1.HdSize);
                 WrFlag = _rw.Write(HdSize);
 
                 _rw.CloseWriter();
@@ -1119,7 +1113,6 @@ namespace D3Converter.D3
                         svfl[ind].FstSTFlg = true;
                     }
 
-                    tm = new byte[4];
                     tm[3] = (byte)(SvTime >> 24);
                     tm[2] = (byte)(SvTime >> 16);
                     tm[1] = (byte)(SvTime >> 8);
