@@ -758,13 +758,13 @@ namespace D3Converter.D3
             switch (PrHd)
             {
                 case PR_OU:
-                    AcType = 0;
+                    AcType = (int)ACTYPE.Outdoor;
                     break;
                 case PR_IN:
-                    AcType = 1;
+                    AcType = (int)ACTYPE.Indoor;
                     break;
                 case PR_CU:
-                    AcType = 100;   //総括データ、変換するためと、checker3データで0x32モードと合わせるため
+                    AcType = (int)ACTYPE.Central;   //総括データ、変換するためと、checker3データで0x32モードと合わせるため
                     break;
             }
 
@@ -784,7 +784,7 @@ namespace D3Converter.D3
                         // For non-indoor records with code 0xE0, the slot's header code and mask
                         // must also match the data byte at the slot's offset, because several
                         // slots share that code.
-                        if (AcType != 1 && OpC == 0xE0)	//	本体、総括データ
+                        if (AcType != (int)ACTYPE.Indoor && OpC == 0xE0)	//	本体、総括データ
                         {
                             if ((logd3.Dat[Utbl.Ofs] & Utbl.Hmsk) == Utbl.Hcd)
                             {
@@ -1018,15 +1018,15 @@ namespace D3Converter.D3
 
                     foreach (DataFileAcInfo aci in Out.AcInfoList)
                     {
-                        if (aci.AcType == 0)
+                        if (aci.AcType == (byte)ACTYPE.Outdoor)
                         {
                             Out.H.V1.OuNum++;
                         }
-                        else if (aci.AcType == 1)
+                        else if (aci.AcType == (byte)ACTYPE.Indoor)
                         {
                             Out.H.V1.IuNum++;
                         }
-                        else if (aci.AcType == 100)
+                        else if (aci.AcType == (byte)ACTYPE.Central)
                         {
                             Out.H.V1.CuNum++;
                         }
@@ -1138,7 +1138,7 @@ namespace D3Converter.D3
                             datalen[0] = Utbl.DatLen;
                             fp.Write(datalen);
                             fp.Write(Utbl.RcDt.hdr);
-                            byte[] nothing = new byte[Utbl.DatLen - 6];
+                            byte[] nothing = new byte[Utbl.DatLen - DtHdLen];
                             fp.Write(nothing);
                         }
                     }

@@ -127,7 +127,7 @@ namespace D3Converter.D3
                                         // dropped. For example, "ADR1,16" is kept with Len 16,
                                         // while "ADR1,0" and "ADR1,300" are skipped.
                                         data.Len = (Int16)iData;
-                                        if ((data.Len > 0) && (data.Len <= 256)) //データが存在するなら
+                                        if ((data.Len > 0) && (data.Len <= D3Command.MaxDataLen)) //データが存在するなら
                                         {
                                             inkishu.Data.Add(data);
                                         }

@@ -108,13 +108,13 @@ namespace D3Converter.D3
             {
                 return false;
             }
-            if (tmpbuf[1].Length >= 64)
+            if (tmpbuf[1].Length >= D3Command.KishuNameLen)
             {
                 return false;
             }
             setei.Name = tmpbuf[1];
 
-            if (tmpbuf[2].Length >= 32)
+            if (tmpbuf[2].Length >= D3Command.FileNameLen)
             {
                 return false;
             }
