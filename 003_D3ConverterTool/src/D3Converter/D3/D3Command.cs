@@ -347,7 +347,7 @@ namespace D3Converter.D3
                     stAcInfo.SubNo = stAcInfob[ptr++];
                     stAcInfo.AnAdr = stAcInfob[ptr++];
                     byte[] kishu = new byte[KishuNameLen];
-                    byte[] kriban = new byte[KishuNameLen];
+                    byte[] kiban = new byte[KishuNameLen];
                     byte[] place = new byte[KishuNameLen];
                     byte scAdr =0;
 
@@ -357,9 +357,9 @@ namespace D3Converter.D3
                         {
                             kishu[n] = stAcInfob[ptr++];
                         }
-                        for (int n = 0; n < kriban.Length; n++)
+                        for (int n = 0; n < kiban.Length; n++)
                         {
-                            kriban[n] = stAcInfob[ptr++];
+                            kiban[n] = stAcInfob[ptr++];
                         }
                         for (int n = 0; n < place.Length; n++)
                         {
@@ -410,7 +410,7 @@ namespace D3Converter.D3
                                     MOkishu = _encoding.GetBytes(wkkishu[wkkishu.Length - 1]);
                                 }
                                 SaveCd.Kishu = kishu;
-                                SaveCd.Kiban = kriban;
+                                SaveCd.Kiban = kiban;
                                 SaveCd.Place = place;
                                 SaveCd.ScAdr = scAdr;
                             }
@@ -728,13 +728,13 @@ namespace D3Converter.D3
         {
             // Each nibble is read as a decimal digit without range checks. For example, 0x59 gives
             // "59", while 0x5A gives "60".
-            int full = (bcd & 0x0F);
-            int remove = ((bcd >> 4) & 0x0F);
+            int low = (bcd & 0x0F);
+            int high = ((bcd >> 4) & 0x0F);
 
-            int ten = remove * 10;
-            int one = (ten + full);
+            int ten = high * 10;
+            int value = (ten + low);
 
-            return one.ToString();
+            return value.ToString();
         }
 
         //---------------------------------------------------------------------------
@@ -996,12 +996,12 @@ namespace D3Converter.D3
                     Out.H.V2.NmapName = logFile.fileH.NtmapName;
                     string Subfolder = System.IO.Path.GetDirectoryName(_usrInpt.outPath);
                     string fName = System.IO.Path.GetFileName(_usrInpt.outPath);
-                    string dir = Subfolder +@"/" + fName;
+                    string outFile = Subfolder +@"/" + fName;
 
                     // The output name is the output path with the cable number appended in hex and
                     // ".das" added. For example, KtNo 10 gives "...A.das".
-                    dir += String.Format("{0:X}.das", logkt.KtNo);
-                    Out.FName = dir;
+                    outFile += String.Format("{0:X}.das", logkt.KtNo);
+                    Out.FName = outFile;
 
                     if (!_rw.OpenWriterBinary(Out.FName,false,true))
                     {

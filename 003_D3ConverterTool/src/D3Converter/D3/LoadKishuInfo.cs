@@ -50,79 +50,79 @@ namespace D3Converter.D3
                         // read so far in KishuTable.
                         return false;
                     }
-                    byte[] buf01 = srt.ReadBinary();
+                    byte[] fileData = srt.ReadBinary();
                     srt.CloseReadBinary();
 
-                    String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(buf01), 0, buf01.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                    String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(fileData), 0, fileData.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
-                    DataTable.PART ptr = DataTable.PART.NON;
+                    DataTable.PART part = DataTable.PART.NON;
                     DataTable.KishuInfoTable inkishu = new DataTable.KishuInfoTable();
                     inkishu.File = settei.File;
                     int dataCnt = 0;
                     foreach (string line in srcArray)
                     {
-                        // Quotes are stripped here and again in FhdSpritLn, so quoted fields never
+                        // Quotes are stripped here and again in FhdSplitLn, so quoted fields never
                         // keep their quote marks.
-                        string newwork = line.Replace("\"", "");
-                        string[] work1 = FhdSpritLn(newwork);
-                        if (work1 != null)
+                        string unquoted = line.Replace("\"", "");
+                        string[] fields = FhdSplitLn(unquoted);
+                        if (fields != null)
                         {
-                            // FhdSpritLn already returns null for ";" lines, so this branch is
+                            // FhdSplitLn already returns null for ";" lines, so this branch is
                             // mostly reached by blank lines.
-                            if (work1[0].Length == 0 || work1[0].Substring(0, 1) == ";")         //空白行 or コメント行無視
+                            if (fields[0].Length == 0 || fields[0].Substring(0, 1) == ";")         //空白行 or コメント行無視
                             {
                             }
-                            else if ((work1[0].Length >= "[report]".Length) && (work1[0].Substring(0, "[report]".Length) == "[report]"))
+                            else if ((fields[0].Length >= "[report]".Length) && (fields[0].Substring(0, "[report]".Length) == "[report]"))
                             {
                                 // A header only switches the current part. Rows are read according
                                 // to the last header seen, and rows before any header are ignored.
-                                ptr = DataTable.PART.REPORT;
+                                part = DataTable.PART.REPORT;
                                 dataCnt = 0;
                             }
-                            else if ((work1[0].Length >= "[data]".Length) && (work1[0].Substring(0, "[data]".Length) == "[data]"))
+                            else if ((fields[0].Length >= "[data]".Length) && (fields[0].Substring(0, "[data]".Length) == "[data]"))
                             {
-                                ptr = DataTable.PART.DATA;
+                                part = DataTable.PART.DATA;
                                 dataCnt = 0;
                             }
-                            else if ((work1[0].Length >= "[exist]".Length) && (work1[0].Substring(0, "[exist]".Length) == "[exist]"))
+                            else if ((fields[0].Length >= "[exist]".Length) && (fields[0].Substring(0, "[exist]".Length) == "[exist]"))
                             {
-                                ptr = DataTable.PART.EXIST;
+                                part = DataTable.PART.EXIST;
                                 dataCnt = 0;
                             }
-                            else if ((work1[0].Length >= "[item".Length) && (work1[0].Substring(0, "[item".Length) == "[item"))
+                            else if ((fields[0].Length >= "[item".Length) && (fields[0].Substring(0, "[item".Length) == "[item"))
                             {
                                 // "[item" is matched as a prefix, so any header beginning with it
                                 // selects the item part.
-                                ptr = DataTable.PART.ITEM;
+                                part = DataTable.PART.ITEM;
                                 dataCnt = 0;
-                                if ((work1.Length == 2) && (work1[1].Length >= 2))
+                                if ((fields.Length == 2) && (fields[1].Length >= 2))
                                 {
-                                    if (work1[1].Substring(0, 1) == "O")
+                                    if (fields[1].Substring(0, 1) == "O")
                                     {
                                         iData = 0;
 
-                                        int.TryParse(work1[1].Substring(1,1),out iData);
+                                        int.TryParse(fields[1].Substring(1,1),out iData);
                                     }
-                                    else if (work1[1].Substring(0, 1) == "I")
+                                    else if (fields[1].Substring(0, 1) == "I")
                                     {
                                         iData = 0;
-                                        int.TryParse(work1[1].Substring(1, 1), out iData);
+                                        int.TryParse(fields[1].Substring(1, 1), out iData);
                                     }
                                 }
                             }
                             else
                             {
                                 //[data]
-                                if (ptr == DataTable.PART.DATA)
+                                if (part == DataTable.PART.DATA)
                                 {
                                     // Only rows under [data] with a length field become items, and
                                     // their address name must be 1 to 8 characters.
-                                    if ((work1[0] != "") && (work1[0].Length <= 8) && (work1.Length >= 2))
+                                    if ((fields[0] != "") && (fields[0].Length <= 8) && (fields.Length >= 2))
                                     {
                                         DataTable.KishuInfoTable.KishuData data = new DataTable.KishuInfoTable.KishuData();
-                                        data.AdrName = work1[0];
+                                        data.AdrName = fields[0];
                                         iData = 0;
-                                        int.TryParse(work1[1],out iData);
+                                        int.TryParse(fields[1],out iData);
                                         // A length that fails to parse stays 0 and the row is
                                         // dropped. For example, "ADR1,16" is kept with Len 16,
                                         // while "ADR1,0" and "ADR1,300" are skipped.
@@ -193,7 +193,7 @@ namespace D3Converter.D3
         /// 各行分解( ,（カンマ）で分割、半角、全角空白、'削除 )
         /// コメント行は、、ポインタだけ進める
         /// </summary>
-        private string[] FhdSpritLn(string str)
+        private string[] FhdSplitLn(string str)
         {
             string[] retbuf;
             // Half-width and full-width spaces, tabs and both kinds of quote are removed before

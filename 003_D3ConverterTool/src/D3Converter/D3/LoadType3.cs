@@ -33,20 +33,20 @@ namespace D3Converter.D3
                 return false;
             }
             
-            byte[] buf01 = srt.ReadBinary();
+            byte[] fileData = srt.ReadBinary();
             srt.CloseReadBinary();
 
             // The bytes are decoded before becoming text, and lines are split on CRLF only, so
             // lines ending in a bare LF stay joined.
-            String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(buf01), 0, buf01.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            String[] srcArray = d3cmd._encoding.GetString(srt.DecodeType3Data(fileData), 0, fileData.Length).Split(new string[] { "\r\n" }, StringSplitOptions.None);
             settList.Clear();
 
             foreach (string line in srcArray)
             {
-                string[] work1 = FhdSpritLn(line);
-                if (work1 != null)
+                string[] fields = FhdSplitLn(line);
+                if (fields != null)
                 {
-                    string judge = work1[0];
+                    string judge = fields[0];
                     // VER, MODE and PASSWORD lines are skipped, and any other line whose first
                     // field does not start with "D" is ignored.
                     if (judge == "VER")
@@ -61,11 +61,11 @@ namespace D3Converter.D3
                     {
                         continue;
                     }
-                    else if ((work1[0].Length >= 1) && (work1[0].Substring(0, 1) == "D"))
+                    else if ((fields[0].Length >= 1) && (fields[0].Substring(0, 1) == "D"))
                     {
                         // The result is not checked. A line that fails to decode is not added, and
                         // loading carries on.
-                        DecodeD3Line(work1,settList);
+                        DecodeD3Line(fields,settList);
                     }
                 }
             }
@@ -77,7 +77,7 @@ namespace D3Converter.D3
         /// 各行分解( ,（カンマ）で分割、半角、全角空白、'削除 )
         /// コメント行は、、ポインタだけ進める
         /// </summary>
-        private string[] FhdSpritLn(string str)
+        private string[] FhdSplitLn(string str)
         {
             string[] retbuf;
             // Half-width and full-width spaces, tabs and quotes are removed, then the line is
