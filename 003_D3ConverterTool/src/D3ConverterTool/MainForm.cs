@@ -63,7 +63,7 @@ namespace D3ConverterTool
         {
             // The culture name must be one CultureInfo accepts, or this throws before any task
             // starts.
-            SetCultuer(culture);
+            SetCulture(culture);
 
             // エラーチェック
             _cmd.type3Path = type3Path;
@@ -94,9 +94,9 @@ namespace D3ConverterTool
                 }
 
                 //===出力ファイル名・重複チェック===// 
-                string sOutPath = Path.GetFileName(_cmd._usrInpt.outPath) + "*.das";
-                string opPath = Path.GetDirectoryName(_cmd._usrInpt.outPath);
-                if (!check_filenm(opPath, sOutPath, SETTYPE.OPFILESET))
+                string outPattern = Path.GetFileName(_cmd._usrInpt.outPath) + "*.das";
+                string outFolder = Path.GetDirectoryName(_cmd._usrInpt.outPath);
+                if (!check_filenm(outFolder, outPattern, SETTYPE.OPFILESET))
                 {
                     return false;
                 }
@@ -121,11 +121,11 @@ namespace D3ConverterTool
 
                 //===GPSファイルの展開===//
                 // 対象ファイル特定
-                string sPath = _cmd._usrInpt.inHFName.Replace("_H", "_*");
-                string[] HFileName = null;
+                string logPattern = _cmd._usrInpt.inHFName.Replace("_H", "_*");
+                string[] logFileNames = null;
                 if (Directory.Exists(_cmd._usrInpt.inPath))
                 {
-                    HFileName = Directory.GetFileSystemEntries(_cmd._usrInpt.inPath, sPath);
+                    logFileNames = Directory.GetFileSystemEntries(_cmd._usrInpt.inPath, logPattern);
                 }
                 else
                 {
@@ -133,7 +133,7 @@ namespace D3ConverterTool
                     return false;
                 }
                 // At least two matches are needed: the header itself plus one or more data files.
-                if (HFileName.Count() < 2)
+                if (logFileNames.Count() < 2)
                 {
                     ShowErrorMessage(Properties.Resources.Msg5);
                     return false;
@@ -142,13 +142,13 @@ namespace D3ConverterTool
                 int j = 0;
                 // The array is sized on the rule that exactly one match is the header. Every other
                 // match is a data file, kept in directory listing order.
-                _cmd._usrInpt.inDFName = new string[HFileName.Count() - 1];
-                for (int i = 0; i < HFileName.Count(); i++)
+                _cmd._usrInpt.inDFName = new string[logFileNames.Count() - 1];
+                for (int i = 0; i < logFileNames.Count(); i++)
                 {
                     //インプットファイルの代入
-                    if (Path.GetFileName(HFileName[i]) != _cmd._usrInpt.inHFName)
+                    if (Path.GetFileName(logFileNames[i]) != _cmd._usrInpt.inHFName)
                     {
-                        _cmd._usrInpt.inDFName[j] = HFileName[i];
+                        _cmd._usrInpt.inDFName[j] = logFileNames[i];
                         j++;
                     }
                 }
@@ -275,11 +275,11 @@ namespace D3ConverterTool
             _cmd._usrInpt.outPath = textBox_output.Text;
             // As in Convert, any "<output>*.das" file asks before overwriting, and the folder must
             // exist first.
-            string sOutPath = Path.GetFileName(textBox_output.Text) + "*.das";
-            string opPath = Path.GetDirectoryName(textBox_output.Text);
-            if (Directory.Exists(opPath))
+            string outPattern = Path.GetFileName(textBox_output.Text) + "*.das";
+            string outFolder = Path.GetDirectoryName(textBox_output.Text);
+            if (Directory.Exists(outFolder))
             {
-                if (!check_filenm(opPath, sOutPath, SETTYPE.OPFILESET))
+                if (!check_filenm(outFolder, outPattern, SETTYPE.OPFILESET))
                 {
                     return;
                 }
@@ -323,32 +323,31 @@ namespace D3ConverterTool
             }
 
             //1-4--ファイル数が４以上..データヘッダ*.binを削除した数
-            int n = _cmd._usrInpt.inHFName.Length;
-            string sPath = _cmd._usrInpt.inHFName.Replace("_H", "_*");
-            string[] HFileName = null;
+            string logPattern = _cmd._usrInpt.inHFName.Replace("_H", "_*");
+            string[] logFileNames = null;
             if (Directory.Exists(_cmd._usrInpt.inPath))
             {
-                HFileName = Directory.GetFileSystemEntries(_cmd._usrInpt.inPath, sPath);
+                logFileNames = Directory.GetFileSystemEntries(_cmd._usrInpt.inPath, logPattern);
             }
             else
             {
                 MessageBox.Show(Resources.Msg5);
                 return;
             }
-            if (HFileName.Count() < 2)
+            if (logFileNames.Count() < 2)
             {
                 MessageBox.Show(Resources.Msg5);
                 return;
             }
 
             int j = 0;
-            _cmd._usrInpt.inDFName = new string[HFileName.Count() - 1];
-            for (int i = 0; i < HFileName.Count(); i++)
+            _cmd._usrInpt.inDFName = new string[logFileNames.Count() - 1];
+            for (int i = 0; i < logFileNames.Count(); i++)
             {
                 //インプットファイルの代入
-                if (Path.GetFileName(HFileName[i]) != _cmd._usrInpt.inHFName)
+                if (Path.GetFileName(logFileNames[i]) != _cmd._usrInpt.inHFName)
                 {
-                    _cmd._usrInpt.inDFName[j] = HFileName[i];
+                    _cmd._usrInpt.inDFName[j] = logFileNames[i];
                     j++;
                 }
             }
@@ -414,7 +413,7 @@ namespace D3ConverterTool
         /// <summary>
         /// This affects only the calling thread: number formatting and resource lookup.
         /// </summary>
-        private void SetCultuer(string culture)
+        private void SetCulture(string culture)
         {
             var ci = new CultureInfo(culture);
             Thread.CurrentThread.CurrentCulture = ci;
@@ -467,8 +466,7 @@ namespace D3ConverterTool
         //選択した条件に応じたファイル存在チェック
         private bool check_filenm(string path, string filenm, SETTYPE settype)
         {
-            string[] type3File = null;
-            type3File = Directory.GetFileSystemEntries(path, filenm);
+            string[] entries = Directory.GetFileSystemEntries(path, filenm);
 
             switch (settype)
             {
@@ -476,7 +474,7 @@ namespace D3ConverterTool
 
                     // Any match asks before overwriting; No returns false and stops the
                     // conversion.
-                    if (type3File.Count() > 0)
+                    if (entries.Count() > 0)
                     {
                         DialogResult res = MessageBox.Show(Resources.Msg6, "", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                         if (res == DialogResult.Yes)
@@ -491,7 +489,7 @@ namespace D3ConverterTool
 
                 case SETTYPE.TYPE3SET:
                     //R1.2----エラー対策（type3.setの場所を別に設定できるようにしたが、そのフォルダがなくなった場合にソフトが落ちるのを防止）
-                    if (type3File.Count() == 0)
+                    if (entries.Count() == 0)
                     {
                         MessageBox.Show(Resources.Msg7);
                         return false;

@@ -9,11 +9,11 @@ namespace D3ConverterTool
         internal ProgressForm()
         {
             InitializeComponent();
-            // The designer leaves these true, so toggling hides them and the buttons become the
-            // only way out.
-            this.MaximizeBox = !this.MaximizeBox;
-            this.MinimizeBox = !this.MinimizeBox;
-            this.ControlBox = !this.ControlBox;
+            // The designer leaves these true. Turning them off hides them, and the buttons become
+            // the only way out.
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ControlBox = false;
         }
 
         private void ProgressForm_FormClosing(object sender, FormClosingEventArgs e)
