@@ -11,7 +11,7 @@ namespace edat
     /// </summary>
     public class Loader
     {
-        // 文件リスト
+        // ファイルリスト
         string[] _names;
         // アセンブリ
         Assembly _assembly;
@@ -33,7 +33,7 @@ namespace edat
             // アセンブリを取得
             _assembly = typeof(Loader).Assembly;
 
-            // 文件リスト取得
+            // ファイルリスト取得
             _names = _assembly.GetManifestResourceNames();
         }
 
@@ -61,7 +61,7 @@ namespace edat
         }
 
         /// <summary>
-        /// 文件部分を取得
+        /// ファイル部分を取得
         /// </summary>
         private string GetPath(string resname)
         {

@@ -449,7 +449,7 @@ namespace D3ConverterTool
             }
         }
 
-        //含み出しファイル作成フォルダ-オープンボタン
+        //書き出しファイル作成フォルダ-オープンボタン
         private void button_output_Click(object sender, EventArgs e)
         {
             SaveFileDialog sfd = new SaveFileDialog();

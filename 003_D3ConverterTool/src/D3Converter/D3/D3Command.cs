@@ -172,7 +172,7 @@ namespace D3Converter.D3
             return mkData;
         }
 
-        //私のデータファイルのバイト長
+        //データファイルのバイト長
         public long GetFileLen(String[] LogDPath)
         {
             // The result is the summed byte length of all the given files. It returns -1 as soon
@@ -1186,7 +1186,7 @@ namespace D3Converter.D3
         public static DateTime time_tToDateTime(uint time)
         {
             DateTime UTime0 = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-            // time_tの0時点時刻に指定した時間を足した時間（秒）を顧する
+            // time_tの0時点時刻に指定した時間を足した時間（秒）を返す
             UTime0 = UTime0.AddSeconds((double)time);
             return UTime0;
         }
