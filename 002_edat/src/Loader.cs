@@ -15,8 +15,8 @@ namespace edat
         string[] _names;
         // アセンブリ
         Assembly _assembly;
-        // MemoryStream
-        Stream _memoryStream;
+        // zipのStream
+        Stream _zipStream;
         // ZipArchive
         ZipArchive _zipArchive;
         // 外部ファイル
@@ -129,16 +129,16 @@ namespace edat
             {
                 // The embedded zip is copied whole into a byte array, so the archive reads from a
                 // seekable in-memory copy.
-                _memoryStream = new MemoryStream(GetResByte(calName + ".zip"));
+                _zipStream = new MemoryStream(GetResByte(calName + ".zip"));
             }
             else
             {
                 // The archive path is built as folder + "/" + category + ".zip".
-                _memoryStream = new FileStream(_filePath + "/" + calName + ".zip", FileMode.Open, FileAccess.Read);
+                _zipStream = new FileStream(_filePath + "/" + calName + ".zip", FileMode.Open, FileAccess.Read);
             }
 
             // entryを開く
-            _zipArchive = new ZipArchive(_memoryStream, ZipArchiveMode.Read, false, Encoding.GetEncoding("Shift-JIS"));
+            _zipArchive = new ZipArchive(_zipStream, ZipArchiveMode.Read, false, Encoding.GetEncoding("Shift-JIS"));
             // The returned entry stream depends on the archive, which is disposed on the next
             // GetErrhisStream or CloseStream call. Since leaveOpen is false, disposing the archive
             // also closes the underlying zip stream.
@@ -154,8 +154,8 @@ namespace edat
             _zipArchive?.Dispose();
             // Nulling the fields makes a repeated CloseStream call a no-op.
             _zipArchive = null;
-            _memoryStream?.Close();
-            _memoryStream = null;
+            _zipStream?.Close();
+            _zipStream = null;
         }
 
         /// <summary>
