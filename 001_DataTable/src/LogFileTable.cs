@@ -86,14 +86,11 @@ namespace DataTable
         /// <summary>Build32格納用</summary>
         public UInt32 srTime { get; set; }
 
-        /// <summary>
-        /// Dat is null until assigned. Len is the text byte count plus one, as the summary above
-        /// states.
-        /// </summary>
         public byte brechNo { get; set; }
 
         /// <summary>異常内容</summary>
         public byte srType { get; set; }
+        // Dat is null until assigned. Len is the text byte count plus one, as its summary states.
         /// <summary>文字列バイト数+1</summary>       
         public Int32 Len { get; set; }
         /// <summary>[0]ﾀｲﾌﾟ,[1]local busﾌﾚｰﾑ[2][3],[4-7] </summary>
