@@ -1071,7 +1071,7 @@ namespace D3Converter.D3
         public bool FhdDtFileAppend(uint SvTime)
         {
             // Every line receives a sample at each tick, including lines with no new data.
-            foreach (LogKtTable Out in logFile.fileH.LogKtList)  //OutFileTable
+            foreach (LogKtTable logKt in logFile.fileH.LogKtList)
                 {
                     RW.FileRW fp = new RW.FileRW();
 
@@ -1081,7 +1081,7 @@ namespace D3Converter.D3
                     // If a cable number is missing, index 0 is used.
                     for (int i = 0; i < svfl.Count; i++)
                     {
-                        if (svfl[i].KtNo == Out.KtNo)
+                        if (svfl[i].KtNo == logKt.KtNo)
                         {
                             ind = i;
                             break;
