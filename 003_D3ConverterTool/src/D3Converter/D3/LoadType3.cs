@@ -155,25 +155,25 @@ namespace D3Converter.D3
 
                     // Each separator is checked where the previous parse stopped; a missing one,
                     // or the end of the pattern there, rejects the line.
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
                     ptr++;
                     // The byte cast keeps only the low 8 bits, so "1FF" stores 0xFF.
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "["))
+                    if (!IsSeparator(tmpbuf[3], ptr, "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr, 1) != "]"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -194,24 +194,24 @@ namespace D3Converter.D3
                     setei.Kcd = data;
                     setei.Kmsk = mask;
 
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/")) // KEY/OP/KEY 何度でもリトライ
+                    if (!IsSeparator(tmpbuf[3], ptr, "/")) // KEY/OP/KEY 何度でもリトライ
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
+                    if (!IsSeparator(tmpbuf[3], ptr, "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -230,24 +230,24 @@ namespace D3Converter.D3
                     setei.Kcd = data;
                     setei.Kmsk = mask;
 
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
+                    if (!IsSeparator(tmpbuf[3], ptr, "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -265,24 +265,24 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 16, ref data, ref mask);
                     setei.Kcd = data;
                     setei.Kmsk = mask;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
+                    if (!IsSeparator(tmpbuf[3], ptr, "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -300,24 +300,24 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 16, ref data, ref mask);
                     setei.Kcd = data;
                     setei.Kmsk = mask;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Opc = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "["))
+                    if (!IsSeparator(tmpbuf[3], ptr, "["))
                     {
                         return false;
                     }
                     ptr++;
                     setei.Ofs = (byte)FhdHex2Int(tmpbuf[3], ref ptr);
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "]"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "]"))
                     {
                         return false;
                     }
                     ptr++;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -366,7 +366,7 @@ namespace D3Converter.D3
                     bin2int(tmpbuf[3], ref ptr, 8, ref data, ref mask);
                     setei.Scd = (byte)data;
                     setei.Smsk = (byte)mask;
-                    if ((ptr >= tmpbuf[3].Length) || (tmpbuf[3].Substring(ptr,1) != "/"))
+                    if (!IsSeparator(tmpbuf[3], ptr, "/"))
                     {
                         return false;
                     }
@@ -387,6 +387,14 @@ namespace D3Converter.D3
             setteilst.Add(setei);
 
             return true;
+        }
+
+        /// <summary>
+        /// パターンのptr位置が区切り文字separatorか(パターンの終わりならfalse)
+        /// </summary>
+        private bool IsSeparator(string str, int ptr, string separator)
+        {
+            return (ptr < str.Length) && (str.Substring(ptr, 1) == separator);
         }
 
         /// <summary>
