@@ -141,7 +141,8 @@ namespace D3ConverterTool
 
                 int j = 0;
                 // The array is sized on the rule that exactly one match is the header. Every other
-                // match is a data file, kept in directory listing order.
+                // match is a data file. The listing order is not guaranteed, so the data files are
+                // then put in name order, which is date order for *_yyyyMMdd names.
                 _cmd._usrInpt.inDFName = new string[logFileNames.Count() - 1];
                 for (int i = 0; i < logFileNames.Count(); i++)
                 {
@@ -152,6 +153,7 @@ namespace D3ConverterTool
                         j++;
                     }
                 }
+                Array.Sort(_cmd._usrInpt.inDFName, StringComparer.Ordinal);
                 // The progress maximum is the total from GetFileLen divided by 100, so 250,000
                 // gives 2,500. The int cast applies before the division.
                 progressMax?.Invoke((int)_cmd.GetFileLen(_cmd._usrInpt.inDFName) / 100);
@@ -351,6 +353,7 @@ namespace D3ConverterTool
                     j++;
                 }
             }
+            Array.Sort(_cmd._usrInpt.inDFName, StringComparer.Ordinal);
 
             prgForm.progressBar1.Minimum = 0;
             prgForm.progressBar1.Maximum = (int)_cmd.GetFileLen(_cmd._usrInpt.inDFName) / 100;
